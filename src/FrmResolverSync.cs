@@ -1,4 +1,4 @@
-using MaximusHelper;
+using BeltavikHelper;
 using System;
 using System.Data;
 using System.Windows.Forms;

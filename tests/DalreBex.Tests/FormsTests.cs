@@ -81,7 +81,7 @@ namespace DalreBex.Tests
                 Tela.Campo<ToolStripButton>(tela, "btnParar").PerformClick();
 
                 Assert.True(Tela.Esperar(() => iniciar.Enabled));
-                Assert.False(lacos.Any(laco => laco.IsBusy));
+                Assert.DoesNotContain(lacos, laco => laco.IsBusy);
                 Assert.Equal(new[] { "Aviso" }, Tela.Avisos);
 
                 iniciar.PerformClick();

@@ -108,29 +108,19 @@ def comandos(tks):
     return lista
 
 
-def fecha(tks, i):
-    """Index of the parenthesis that closes the one at i."""
+def par(tks, i, passo=1):
+    """Index of the parenthesis that matches the one at i, walking forward (1) or back (-1)."""
+    abre, fecha = ('(', ')') if passo == 1 else (')', '(')
     nivel = 0
-    for j in range(i, len(tks)):
-        if tks[j].texto == '(' and tks[j].tipo == 'op':
+    while 0 <= i < len(tks):
+        if tks[i].tipo == 'op' and tks[i].texto == abre:
             nivel += 1
-        elif tks[j].texto == ')' and tks[j].tipo == 'op':
-            nivel -= 1
-            if nivel == 0:
-                return j
-    return len(tks) - 1
-
-
-def abre(tks, j):
-    nivel = 0
-    for i in range(j, -1, -1):
-        if tks[i].texto == ')' and tks[i].tipo == 'op':
-            nivel += 1
-        elif tks[i].texto == '(' and tks[i].tipo == 'op':
+        elif tks[i].tipo == 'op' and tks[i].texto == fecha:
             nivel -= 1
             if nivel == 0:
                 return i
-    return 0
+        i += passo
+    return min(max(i, 0), len(tks) - 1)
 
 
 def chamada_texto(tks, i_abre, i_fecha):
@@ -144,7 +134,7 @@ def e_texto_antes(tks, i):
         return False
     if t.tipo == 'str':
         return True
-    return t.texto == ')' and t.tipo == 'op' and chamada_texto(tks, abre(tks, i - 1), i - 1)
+    return t.texto == ')' and t.tipo == 'op' and chamada_texto(tks, par(tks, i - 1, -1), i - 1)
 
 
 def e_texto_depois(tks, i):
@@ -153,7 +143,7 @@ def e_texto_depois(tks, i):
     t = tks[i + 1]
     if t.tipo == 'str':
         return True
-    return i + 2 < len(tks) and tks[i + 2].texto == '(' and chamada_texto(tks, i + 2, fecha(tks, i + 2))
+    return i + 2 < len(tks) and tks[i + 2].texto == '(' and chamada_texto(tks, i + 2, par(tks, i + 2))
 
 
 def traduz(tks, banco, criar_tabela=False):
@@ -192,7 +182,7 @@ def traduz(tks, banco, criar_tabela=False):
                 i += 1
                 continue
             if u == 'WITH' and prox is not None and prox.texto == '(':
-                i = fecha(tks, i + 1) + 1
+                i = par(tks, i + 1) + 1
                 continue
             if u in ('ON', 'TEXTIMAGE_ON') and prox is not None and prox.tipo == 'id':
                 i += 2
@@ -204,7 +194,7 @@ def traduz(tks, banco, criar_tabela=False):
             if u == 'IDENTITY':
                 saida[-1] = 'INTEGER'
                 saida.append('PRIMARY KEY AUTOINCREMENT')
-                i = fecha(tks, i + 1) + 1 if prox is not None and prox.texto == '(' else i + 1
+                i = par(tks, i + 1) + 1 if prox is not None and prox.texto == '(' else i + 1
                 continue
         if t.tipo == 'op' and t.texto == '+' and (e_texto_antes(tks, i) or e_texto_depois(tks, i)):
             saida.append('||')
@@ -298,7 +288,7 @@ class Sessao:
         """ALTER TABLE t ADD CONSTRAINT c DEFAULT (expr) FOR col: rebuilds t with the default."""
         tabela = traduz(cmd[2:cmd.index(next(t for t in cmd if t.upper == 'ADD'))], self.banco)
         i = next(k for k, t in enumerate(cmd) if t.upper == 'DEFAULT')
-        j = fecha(cmd, i + 1)
+        j = par(cmd, i + 1)
         padrao, coluna = traduz(cmd[i + 1:j + 1], self.banco), cmd[j + 2].texto
         banco, nome = tabela.split('.')
         linha = self.executa('SELECT sql FROM %s.sqlite_master WHERE type = \'table\' AND name = :n COLLATE NOCASE' % banco,

@@ -19,7 +19,6 @@ import re
 import socketserver
 import sqlite3
 import struct
-import threading
 
 BANCOS = ('Historico', 'DETNEW', 'SNGPC')
 COLLATION = b'\x09\x04\xd0\x00\x34'

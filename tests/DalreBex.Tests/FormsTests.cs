@@ -91,5 +91,34 @@ namespace DalreBex.Tests
                 Tela.Fechar(tela);
             });
         }
+
+        [Fact]
+        public void Fechar_so_fecha_a_tela_depois_de_Parar_sync()
+        {
+            _lojas.Conexao(2, _lojas.Loja2);
+            _lojas.Usuario("gerente", "1234", 1);
+
+            Tela.Rodar(() =>
+            {
+                var tela = new FrmSync();
+                tela.Show();
+                var fechar = Tela.Campo<ToolStripButton>(tela, "btnFechar");
+
+                tela.Close();
+                Assert.True(tela.Visible);
+                Assert.Equal(new[] { "DalreBex", "DalreBex" }, Tela.Avisos);
+
+                Tela.Login = new[] { "gerente", "1234" };
+                Tela.Campo<ToolStripButton>(tela, "btnParar").PerformClick();
+                Assert.True(Tela.Esperar(() => fechar.Enabled));
+                fechar.PerformClick();
+
+                // A form left open would keep its info loop running into the next tests.
+                var fechou = tela.IsDisposed;
+                if (!fechou)
+                    Tela.Fechar(tela);
+                Assert.True(fechou);
+            });
+        }
     }
 }

@@ -298,11 +298,20 @@ namespace DalreBex
             // life of the process; timer1 does not wait for it.
             while (true)
             {
-                // Refreshes the remaining-command summary, then the stock check, every 5 seconds.
-                SetarInfoLista(Sync.GetComandosRestantes());
-                Thread.Sleep(5000);
+                try
+                {
+                    // Refreshes the remaining-command summary, then the stock check, every 5 seconds.
+                    SetarInfoLista(Sync.GetComandosRestantes());
+                    Thread.Sleep(5000);
 
-                TrabalhoEstoque();
+                    TrabalhoEstoque();
+                }
+                catch
+                {
+                    // A failed pass, e.g. during a brief database outage, is tried again after 5
+                    // seconds.
+                    Thread.Sleep(5000);
+                }
             }
         }
 

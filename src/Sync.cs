@@ -329,10 +329,9 @@ namespace DalreBex
                         tela?.bgwMeio.ReportProgress(0,
                             "Problemas de conexão com o servidor local...");
                         Thread.Sleep(10000);
-                        // Retries the whole list after 10 s. Each retry nests another call. When
-                        // it returns, the outer loop continues over items the inner call has
-                        // already marked.
-                        PersistirComandos(comandos);
+                        // After 10 s this batch ends with the command still pending, and the next
+                        // Meio pass reads it first again.
+                        break;
                     }
                     else if (ex.Message.ToUpper().Contains(primaryKey))
                     {
@@ -381,8 +380,8 @@ namespace DalreBex
             {
                 var tela = (FrmSync)Application.OpenForms["FrmSync"];
 
-                // An exception outside the inner try ends this loop for good, and nothing here
-                // restarts it.
+                // Only an exception outside the inner try, such as from a progress report, ends
+                // this loop for good.
                 while (!_pararReplic)
                 {
                     foreach (var conexao in _conexaoReplicacao)
@@ -396,19 +395,20 @@ namespace DalreBex
                             continue;
                         }
 
-                        List<ComandoReplicacaoLocal> comandos = GetComandosSyncOk(conexao.IdLoja);
-
-                        if (!(comandos.Count > 0))
-                        {
-                            tela?.bgwTermino.ReportProgress(0, string.Format("Nenhum comando de deleção para LOJA => {0} encontrado...", conexao.IdLoja));
-                            Thread.Sleep(2000);
-                            continue;
-                        }
-
-                        tela?.bgwTermino.ReportProgress(0, string.Format("Gerando comandos de deleção para LOJA => {0}...", conexao.IdLoja));
-
                         try
                         {
+                            // A failed read skips this store until the next round.
+                            List<ComandoReplicacaoLocal> comandos = GetComandosSyncOk(conexao.IdLoja);
+
+                            if (!(comandos.Count > 0))
+                            {
+                                tela?.bgwTermino.ReportProgress(0, string.Format("Nenhum comando de deleção para LOJA => {0} encontrado...", conexao.IdLoja));
+                                Thread.Sleep(2000);
+                                continue;
+                            }
+
+                            tela?.bgwTermino.ReportProgress(0, string.Format("Gerando comandos de deleção para LOJA => {0}...", conexao.IdLoja));
+
                             // If the source delete throws, the local delete is skipped too, and
                             // the confirmed rows are tried again next round.
                             GerarComandoDelecaoLojaOrigem(comandos, Cripto.Decrypt(conexao.UrlConexao));
@@ -520,8 +520,9 @@ namespace DalreBex
         }
 
         /// <summary>
-        /// Fetch loop. Every 2 s it pulls new commands from each store into the local table. An
-        /// exception is written to the console and rethrown, which ends the loop.
+        /// Fetch loop. Every 2 s it pulls new commands from each store into the local table. A store
+        /// whose local read or insert throws is written to the console and skipped until the next
+        /// pass; any other exception is written to the console and rethrown, which ends the loop.
         /// </summary>
         public void Inicio()
         {
@@ -531,8 +532,15 @@ namespace DalreBex
                 {
                     foreach (var conexao in _conexaoReplicacao)
                     {
-                        ObtencaoDadosReplicacao(GerenciadorStatico.NumeroLoja, Cripto.Decrypt(conexao.UrlConexao),
-                            GetUltimoIndiceLoja(conexao.IdLoja), conexao.IdLoja);
+                        try
+                        {
+                            ObtencaoDadosReplicacao(GerenciadorStatico.NumeroLoja, Cripto.Decrypt(conexao.UrlConexao),
+                                GetUltimoIndiceLoja(conexao.IdLoja), conexao.IdLoja);
+                        }
+                        catch (Exception ex)
+                        {
+                            Console.WriteLine(ex);
+                        }
                     }
 
                     var tela = (FrmSync)Application.OpenForms["FrmSync"];
@@ -548,14 +556,14 @@ namespace DalreBex
         }
         
         /// <summary>
-        /// Only the apply step is guarded, so one store's failure does not stop the others. A
-        /// failure inside GetComandos still reaches the caller.
+        /// Reading and applying are guarded, so one store's failure, or a brief outage of the
+        /// local database, does not stop the others or the loop.
         /// </summary>
         private void Meio(ConexaoReplicacao conexao)
         {
-            List<ComandoReplicacaoLocal> comandos = GetComandos(conexao.IdLoja);
             try
             {
+                List<ComandoReplicacaoLocal> comandos = GetComandos(conexao.IdLoja);
                 if (!(comandos.Count > 0))
                     return;
 
@@ -738,7 +746,7 @@ namespace DalreBex
                 comandos.Add(DbHelper.CriarComando(stringBuilder.ToString()));
             }
 
-            if (!(dtEstoqueLojaControlados.Rows.Count > 0))
+            if (!(dtEstoqueLojaControlados.Rows.Count > 0) && !(comandos.Count > 0))
                 return;
 
             i = 0;

@@ -93,6 +93,31 @@ namespace DalreBex.Tests
         }
 
         [Fact]
+        public void Os_lacos_seguem_depois_de_uma_queda_do_banco_local()
+        {
+            _lojas.Conexao(2, _lojas.Loja2);
+            _lojas.Fila(_lojas.Loja1, 2, "x");
+
+            Tela.Rodar(() =>
+            {
+                var tela = new FrmSync();
+                tela.Show();
+                var restantes = Tela.Campo<Label>(tela, "lblInfoComandos");
+                var antes = Tela.Esperar(() => restantes.Text.Contains("RESTANTES => 1"));
+
+                // Longer than one pass of the fetch, apply and info loops.
+                _lojas.Queda(8);
+                _lojas.Fila(_lojas.Loja2, 1, "INSERT INTO DETNEW..Produto (CodProduto, MedControlado) VALUES (1, 'N');");
+                _lojas.Fila(_lojas.Loja1, 2, "y");
+
+                var painel = Tela.Esperar(() => restantes.Text.Contains("RESTANTES => 2"));
+                var aplicado = Tela.Esperar(() => _lojas.Numero(_lojas.Loja1, "SELECT COUNT(*) FROM DETNEW..Produto") == 1);
+                Tela.Fechar(tela);
+                Assert.Equal(new[] { true, true, true }, new[] { antes, painel, aplicado });
+            });
+        }
+
+        [Fact]
         public void Fechar_so_fecha_a_tela_depois_de_Parar_sync()
         {
             _lojas.Conexao(2, _lojas.Loja2);

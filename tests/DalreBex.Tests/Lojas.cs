@@ -24,6 +24,9 @@ namespace DalreBex.Tests
     {
         public readonly string Loja1, Loja2;
         private readonly List<Process> _processos = new List<Process>();
+        private readonly string _raiz;
+        private readonly int _porta1;
+        private Process _servidor1;
         private readonly string _pasta = Path.Combine(Path.GetTempPath(), "dalrebex-testes-" + Guid.NewGuid().ToString("N"));
 
         public Lojas()
@@ -31,8 +34,10 @@ namespace DalreBex.Tests
             var raiz = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(raiz, "stubs", "tds_server.py")))
                 raiz = Path.GetDirectoryName(raiz.TrimEnd(Path.DirectorySeparatorChar));
+            _raiz = raiz;
             var esquema = Path.Combine(raiz, "src", "Sql", "Esquema.sql");
-            Loja1 = Url(Iniciar(raiz, "tds_server.py", $"--porta 0 --dados \"{_pasta}/loja1\" --init \"{esquema}\""));
+            Loja1 = Url(_porta1 = Iniciar(raiz, "tds_server.py", $"--porta 0 --dados \"{_pasta}/loja1\" --init \"{esquema}\""));
+            _servidor1 = _processos.Last();
             Loja2 = Url(Iniciar(raiz, "tds_server.py", $"--porta 0 --dados \"{_pasta}/loja2\" --init \"{esquema}\""));
             var ws = Iniciar(raiz, "apiwspbm.py", $"--porta 0 --conexao \"Provider=SQLOLEDB.1;{Loja1}\"");
             Settings.Default["DalreBex_ApiWsPbm_Service1"] = $"http://127.0.0.1:{ws}/Service1.asmx";
@@ -40,7 +45,11 @@ namespace DalreBex.Tests
             Sync.ChecaTabelaComandoLocal();
         }
 
-        public static string Url(int porta) => $"Data Source=127.0.0.1,{porta};Initial Catalog=Historico;User ID=sa;Password=stub";
+        /// <summary>
+        /// Without pooling and with a 2 s connect timeout, every connection tried while a server is
+        /// down fails within 2 s, as in a longer outage, and none kept from before it fails after.
+        /// </summary>
+        public static string Url(int porta) => $"Data Source=127.0.0.1,{porta};Initial Catalog=Historico;User ID=sa;Password=stub;Pooling=false;Connect Timeout=2";
 
         /// <summary>A port that nothing listens on: a store that is out of reach.</summary>
         public static int PortaFechada()
@@ -62,6 +71,17 @@ namespace DalreBex.Tests
             _processos.Add(processo);
             var linha = processo.StandardOutput.ReadLine() ?? throw new InvalidOperationException(stub + " não iniciou");
             return int.Parse(linha.Substring(linha.LastIndexOf(':') + 1));
+        }
+
+        /// <summary>Store 1's server goes down for the given seconds and comes back on the same port with its data.</summary>
+        public void Queda(int segundos)
+        {
+            _servidor1.Kill();
+            _servidor1.WaitForExit();
+            _processos.Remove(_servidor1);
+            Thread.Sleep(segundos * 1000);
+            Iniciar(_raiz, "tds_server.py", $"--porta {_porta1} --dados \"{_pasta}/loja1\"");
+            _servidor1 = _processos.Last();
         }
 
         /// <summary>Empties every table of both stores; each test writes what it needs.</summary>

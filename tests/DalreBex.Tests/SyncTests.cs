@@ -127,6 +127,12 @@ namespace DalreBex.Tests
                 "2 0 UPDATE DETNEW..PRODESTOQUE SET QUANTIDADE = 10 WHERE CODPRODUTO = 2 AND CODEMPRESA = 1;",
                 "3 0 UPDATE DETNEW..PRODESTOQUE SET QUANTIDADE = 10 WHERE CODPRODUTO = 2 AND CODEMPRESA = 1;"
             }, fila);
+
+            // With no SNGPC row left for this store, its controlled products in stock still go to 0.
+            _lojas.Sql(_lojas.Loja1, "DELETE FROM SNGPC..Prod_Estoque WHERE Loja_Est = 1");
+            Sync.GerarComandosEstoques();
+
+            Assert.Equal(new[] { "2 A 0", "2 B 0" }, _lojas.Linhas(_lojas.Loja1, "SELECT CodProduto, Lote, Quantidade FROM DETNEW..ProdEstoque WHERE CodProduto = 2 ORDER BY Lote"));
         }
 
         [Fact]

@@ -152,7 +152,7 @@ namespace DalreBex
             this.bgwInformacao.WorkerSupportsCancellation = true;
             this.bgwInformacao.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwInformacao_DoWork);
             this.bgwInformacao.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.bgwInformacao_ProgressChanged);
-            this.bgwInformacao.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorker2_RunWorkerCompleted);
+            this.bgwInformacao.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgwInformacao_RunWorkerCompleted);
             // 
             // timer2
             // 

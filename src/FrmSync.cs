@@ -287,7 +287,7 @@ namespace DalreBex
             lblInfoComandos.Text = e.UserState.ToString();
         }
 
-        private void backgroundWorker2_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void bgwInformacao_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
 
         }

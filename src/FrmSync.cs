@@ -4,15 +4,11 @@ using DalreBex.Properties;
 using System;
 using System.ComponentModel;
 using System.Data;
-using System.Data.SqlClient;
 using System.Drawing;
 using System.Linq;
-using System.Security.Policy;
 using System.Text;
 using System.Threading;
-using System.Web;
 using System.Windows.Forms;
-using Timer = System.Windows.Forms.Timer;
 
 namespace DalreBex
 {

@@ -12,7 +12,7 @@ namespace DalreBex
         /// </summary>
         public static long ContaComandosParadosParaIntegracao()
         {
-            return (long)_conexaoReplicacao.Where(o => o.IsIntegracao ).Sum(conexaoReplicacao => System.Convert.ToInt32(new DbHelper().ExecuteScalar(DbHelper.CriarComando(string.Format("SELECT COUNT(*) FROM Historico..ComandoReplicacao WHERE IdLoja = {0};", conexaoReplicacao.IdLoja), 120, System.Data.CommandType.Text), false)));
+            return _conexaoReplicacao.Where(o => o.IsIntegracao ).Sum(conexaoReplicacao => System.Convert.ToInt32(new DbHelper().ExecuteScalar(DbHelper.CriarComando(string.Format("SELECT COUNT(*) FROM Historico..ComandoReplicacao WHERE IdLoja = {0};", conexaoReplicacao.IdLoja), 120, System.Data.CommandType.Text), false)));
         }
     }
 }

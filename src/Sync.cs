@@ -172,7 +172,7 @@ namespace DalreBex
             var tela = (FrmSync)Application.OpenForms["FrmSync"];
             tela?.bgwIncio.ReportProgress(0, "Gerando comandos de confirmação de replicação...");
 
-            var comandoProcedure = String.Format("DELETE FROM Historico..[ComandoReplicacao] WHERE IdLoja = {0} AND Indice IN (", BeltavikHelper.GerenciadorStatico.NumeroLoja);
+            var comandoProcedure = String.Format("DELETE FROM Historico..[ComandoReplicacao] WHERE IdLoja = {0} AND Indice IN (", GerenciadorStatico.NumeroLoja);
 
             var listaComandos = new List<IDbCommand>();
             int i = 0;
@@ -284,7 +284,7 @@ namespace DalreBex
 
                     tela?.bgwMeio.ReportProgress(0,
                         string.Format("Aplicando  comandos locais, aplicados => {0}, restantes => {1}, Origem => LOJA [ {2} ] ",
-                            i, Convert.ToInt32(comandos.Count - i), comando.IdLojaOrigem));
+                            i, comandos.Count - i, comando.IdLojaOrigem));
 
                     if (comando.SyncOk)
                         continue;
@@ -515,8 +515,7 @@ namespace DalreBex
         /// </summary>
         private long GetUltimoIndiceLoja(int idLoja)
         {
-            var ultimoIndice = Convert.ToInt64(new DbHelper().ExecuteScalar(DbHelper.CriarComando(String.Format("SELECT  COALESCE(MAX(Indice),0)  from historico..ComandoReplicacaoLocal where IdLojaOrigem = {0}", idLoja), 120, CommandType.Text)));
-            return ultimoIndice;
+            return Convert.ToInt64(new DbHelper().ExecuteScalar(DbHelper.CriarComando(String.Format("SELECT  COALESCE(MAX(Indice),0)  from historico..ComandoReplicacaoLocal where IdLojaOrigem = {0}", idLoja), 120, CommandType.Text)));
         }
 
         /// <summary>

@@ -176,11 +176,11 @@ namespace DalreBex
 
             var listaComandos = new List<IDbCommand>();
             int i = 0;
-            StringBuilder insert = new StringBuilder();
+            StringBuilder indices = new StringBuilder();
 
             foreach (ComandoReplicacaoLocal id in comandos)
             {
-                insert.Append(id.Indice + ",");
+                indices.Append(id.Indice + ",");
 
                 i++;
 
@@ -190,17 +190,17 @@ namespace DalreBex
                     continue;
 
                 // Drops the trailing comma left by the append.
-                var comando = insert.ToString().Remove(insert.Length - 1, 1);
+                var comando = indices.ToString().Remove(indices.Length - 1, 1);
 
                 listaComandos.Add(DbHelper.CriarComando(comandoProcedure + comando + ");", 120, CommandType.Text));
 
                 i = 0;
-                insert = new StringBuilder();
+                indices = new StringBuilder();
             }
 
-            if (insert.Length > 0)
+            if (indices.Length > 0)
             {
-                var comandoFinal = insert.ToString().Remove(insert.Length - 1, 1);
+                var comandoFinal = indices.ToString().Remove(indices.Length - 1, 1);
 
                 listaComandos.Add(DbHelper.CriarComando(comandoProcedure + comandoFinal + ");", 120, CommandType.Text));
             }
@@ -225,28 +225,28 @@ namespace DalreBex
 
             var listaComandos = new List<IDbCommand>();
             int i = 0;
-            StringBuilder insert = new StringBuilder();
+            StringBuilder indices = new StringBuilder();
 
             foreach (ComandoReplicacaoLocal id in comandos)
             {
-                insert.Append(id.Indice + ",");
+                indices.Append(id.Indice + ",");
 
                 i++;
 
                 if (i < 300)
                     continue;
 
-                var comando = insert.ToString().Remove(insert.Length - 1, 1);
+                var comando = indices.ToString().Remove(indices.Length - 1, 1);
 
                 listaComandos.Add(DbHelper.CriarComando(comandoProcedure + comando + ");", 120, CommandType.Text));
 
                 i = 0;
-                insert = new StringBuilder();
+                indices = new StringBuilder();
             }
 
-            if (insert.Length > 0)
+            if (indices.Length > 0)
             {
-                var comandoFinal = insert.ToString().Remove(insert.Length - 1, 1);
+                var comandoFinal = indices.ToString().Remove(indices.Length - 1, 1);
 
                 listaComandos.Add(DbHelper.CriarComando(comandoProcedure + comandoFinal + ");", 120, CommandType.Text));
             }
